@@ -1,0 +1,21 @@
+using DotNetCore.CAP;
+using VelraTro.IoT.ClientModel.Request;
+using VelraTro.Model;
+using VelraTro.Services;
+using System.Threading.Tasks;
+
+namespace VelraTro.IoT.Client
+{
+    /// <summary>
+    /// Consumes queued fuel-consumption events through CAP.
+    /// </summary>
+    public interface IFuelCnsmSubscriberService : IBaseSubscriberService, IDependency, ICapSubscribe
+    {
+        Task SubscriberRealtimeAsync(WriteFuelCnsmRealtimeRequest request);
+
+        /// <summary>
+        /// Status is carried as a time update rather than a sensor value.
+        /// </summary>
+        Task SubscriberStatusAsync(UpdateFuelCnsmTimeRequest request);
+    }
+}

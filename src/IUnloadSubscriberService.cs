@@ -1,0 +1,21 @@
+using DotNetCore.CAP;
+using VelraTro.IoT.ClientModel.Request;
+using VelraTro.Model;
+using VelraTro.Services;
+using System.Threading.Tasks;
+
+namespace VelraTro.IoT.Client
+{
+    /// <summary>
+    /// Consumes queued unload events through CAP.
+    /// </summary>
+    public interface IUnloadSubscriberService : IBaseSubscriberService, IDependency, ICapSubscribe
+    {
+        Task SubscriberRealtimeAsync(WriteUnloadRealtimeRequest request);
+
+        /// <summary>
+        /// Status is carried as a time update rather than a sensor value.
+        /// </summary>
+        Task SubscriberStatusAsync(UpdateUnloadTimeRequest request);
+    }
+}
