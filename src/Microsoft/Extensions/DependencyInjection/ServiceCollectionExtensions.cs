@@ -1,3 +1,4 @@
+using VelraTro.CAP;
 using VelraTro.IoT.Client;
 using Microsoft.Extensions.DependencyInjection.Extensions;
 using Polly;
@@ -33,6 +34,7 @@ namespace Microsoft.Extensions.DependencyInjection
                 .OrResult<HttpResponseMessage>(response => httpStatusCodesWorthRetrying.Contains(response.StatusCode))
                 .WaitAndRetryAsync(3, retryAttempt => TimeSpan.FromMilliseconds(10));
 
+            services.TryAddScoped<ICapPublisher, CapPublisher>();
             services.TryAddScoped<IIoTClient, IoTClient>();
             
             services.AddHttpClient("IoTImage").AddPolicyHandler(retryPolicy);

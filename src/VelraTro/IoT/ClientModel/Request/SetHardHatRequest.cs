@@ -1,0 +1,8 @@
+namespace VelraTro.IoT.ClientModel.Request;
+
+/// <summary>
+/// Hard-hat set-up
+/// </summary>
+public class SetHardHatRequest : DeviceInfo
+{
+}

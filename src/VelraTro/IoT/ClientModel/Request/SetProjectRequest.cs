@@ -1,0 +1,8 @@
+namespace VelraTro.IoT.ClientModel.Request;
+
+/// <summary>
+/// Project settings
+/// </summary>
+public class SetProjectRequest
+{
+}

@@ -1,0 +1,8 @@
+namespace VelraTro.IoT.ClientModel.Request;
+
+/// <summary>
+/// Weighbridge exit time
+/// </summary>
+public class SetWeightExitTimeRequest
+{
+}

@@ -1,0 +1,8 @@
+namespace VelraTro.IoT.ClientModel.Request;
+
+/// <summary>
+/// Weighbridge log
+/// </summary>
+public class WeightLogRequest
+{
+}

@@ -1,0 +1,8 @@
+namespace VelraTro.IoT.ClientModel.Request;
+
+/// <summary>
+/// AI realtime data
+/// </summary>
+public class WriteAIRealtimeRequest
+{
+}

@@ -1,0 +1,8 @@
+namespace VelraTro.IoT.ClientModel.Request;
+
+/// <summary>
+/// AI statistics
+/// </summary>
+public class WriteAIStatsRequest
+{
+}

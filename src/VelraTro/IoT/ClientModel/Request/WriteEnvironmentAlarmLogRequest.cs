@@ -1,0 +1,8 @@
+namespace VelraTro.IoT.ClientModel.Request;
+
+/// <summary>
+/// Environment alarm
+/// </summary>
+public class WriteEnvironmentAlarmLogRequest
+{
+}

@@ -1,0 +1,8 @@
+namespace VelraTro.IoT.ClientModel.Request;
+
+/// <summary>
+/// Environment alarm status change
+/// </summary>
+public class WriteEnvironmentAlarmStatusChangeLogRequest
+{
+}

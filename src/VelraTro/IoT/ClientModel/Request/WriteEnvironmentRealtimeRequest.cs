@@ -1,0 +1,8 @@
+namespace VelraTro.IoT.ClientModel.Request;
+
+/// <summary>
+/// Environment realtime data
+/// </summary>
+public class WriteEnvironmentRealtimeRequest
+{
+}

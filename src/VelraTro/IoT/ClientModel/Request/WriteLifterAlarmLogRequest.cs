@@ -1,0 +1,8 @@
+namespace VelraTro.IoT.ClientModel.Request;
+
+/// <summary>
+/// Lifter alarm
+/// </summary>
+public class WriteLifterAlarmLogRequest
+{
+}

@@ -1,0 +1,8 @@
+namespace VelraTro.IoT.ClientModel.Request;
+
+/// <summary>
+/// Lifter realtime data
+/// </summary>
+public class WriteLifterRealtimeRequest
+{
+}

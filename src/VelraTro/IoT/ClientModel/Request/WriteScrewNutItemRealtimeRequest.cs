@@ -1,0 +1,8 @@
+namespace VelraTro.IoT.ClientModel.Request;
+
+/// <summary>
+/// Single screw-nut realtime data
+/// </summary>
+public class WriteScrewNutItemRealtimeRequest
+{
+}

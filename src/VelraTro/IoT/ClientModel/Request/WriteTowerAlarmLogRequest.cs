@@ -1,0 +1,8 @@
+namespace VelraTro.IoT.ClientModel.Request;
+
+/// <summary>
+/// Tower-crane alarm
+/// </summary>
+public class WriteTowerAlarmLogRequest
+{
+}

@@ -1,0 +1,8 @@
+namespace VelraTro.IoT.ClientModel.Request;
+
+/// <summary>
+/// Tower-crane alarm status change
+/// </summary>
+public class WriteTowerAlarmStatusChangeLogRequest
+{
+}

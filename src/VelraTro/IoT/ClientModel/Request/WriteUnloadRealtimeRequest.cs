@@ -1,0 +1,8 @@
+namespace VelraTro.IoT.ClientModel.Request;
+
+/// <summary>
+/// Unloading-platform realtime data
+/// </summary>
+public class WriteUnloadRealtimeRequest
+{
+}

@@ -1,0 +1,8 @@
+namespace VelraTro.Model;
+
+/// <summary>
+/// Marks a service for registration.
+/// </summary>
+public interface IDependency
+{
+}
