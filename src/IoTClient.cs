@@ -197,10 +197,8 @@ namespace VelraTro.IoT.Client
             if (item.HasVal() && item.WireRope.HasVal() && item.WireRope.ProducerCode.IsEmpty())
                 item.WireRope.ProducerCode = item.ProducerCode;
 
-            // The wire rope takes the fixed model string rather than item.Model, so a tower given
-            // its own Model still leaves the rope on the default model.
             if (item.HasVal() && item.WireRope.HasVal() && item.WireRope.Model.IsEmpty())
-                item.WireRope.Model = "TS-IOT01A-TC";
+                item.WireRope.Model = item.Model;
 
             if (item.HasVal() && item.WireRope.HasVal() && item.WireRope.ProducerCode.Equals("Cldm", System.StringComparison.OrdinalIgnoreCase) && item.WireRope.Version.IsEmpty())
                 item.WireRope.Version = "1.3.0";
@@ -290,9 +288,7 @@ namespace VelraTro.IoT.Client
                     if (basket.HasVal() && basket.Sensor.HasVal() && string.IsNullOrWhiteSpace(basket.Sensor.ProducerCode))
                         basket.Sensor.ProducerCode = item.ProducerCode;
 
-                    // This check omits basket.HasVal(), so a null basket in the list throws here
-                    // even though the lines above skip it.
-                    if (basket.Sensor.HasVal() && string.IsNullOrWhiteSpace(basket.Sensor.Model))
+                    if (basket.HasVal() && basket.Sensor.HasVal() && string.IsNullOrWhiteSpace(basket.Sensor.Model))
                         basket.Sensor.Model = item.Model;
 
                     // Version is filled only for the default maker code (case-insensitive);

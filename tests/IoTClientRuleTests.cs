@@ -79,6 +79,24 @@ public class IoTClientRuleTests
     }
 
     [Fact]
+    public async Task LifterSkipsANullBasket()
+    {
+        var basket = new LifterBasket { Sensor = new DeviceInfo() };
+        await client.SetLifterAsync(new SetLifterRequest { Baskets = new List<LifterBasket> { null, basket } });
+
+        Assert.Equal("DYZ-A-SJ", basket.Sensor.Model);
+    }
+
+    [Fact]
+    public async Task WireRopeTakesTheTowerModel()
+    {
+        var tower = new SetTowerRequest { Model = "T9", WireRope = new DeviceInfo() };
+        await client.SetTowerAsync(tower);
+
+        Assert.Equal("T9", tower.WireRope.Model);
+    }
+
+    [Fact]
     public async Task FuelAndUnloadAlwaysClearProviderName()
     {
         var fuel = new SetFuelCnsmRequest { ProviderName = "p" };
