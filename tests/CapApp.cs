@@ -57,16 +57,16 @@ public sealed class CapApp : IAsyncLifetime
         {
             x.UsePostgreSql(o =>
             {
-                o.ConnectionString = Environment.GetEnvironmentVariable("CAP_POSTGRES") ?? "Host=localhost;Username=postgres;Password=postgres";
+                o.ConnectionString = System.Environment.GetEnvironmentVariable("CAP_POSTGRES") ?? "Host=localhost;Username=postgres;Password=postgres";
                 o.Schema = "test" + Guid.NewGuid().ToString("N");
             });
             x.UseInMemoryBroker();
             x.FailedRetryCount = 1;
-            x.FailedThresholdCallback = failed => Inbox.Add("failed", failed.Message.Headers[Headers.Exception]);
+            x.FailedThresholdCallback = failed => Inbox.Add("failed", failed.Message.GetName());
         });
         builder.Services.AddIoTClient();
         builder.Services.AddSingleton(Inbox);
-        builder.Services.AddScoped<Platform>();
+        builder.Services.AddScoped<Platform>().AddSubscribers();
         App = builder.Build();
         App.MapGet("/image.png", () => Interlocked.Increment(ref imageCalls) % 2 == 1 ? Results.StatusCode(503) : Results.Bytes(Png, "image/png"));
         await App.Services.GetRequiredService<IBootstrapper>().BootstrapAsync(default);
