@@ -28,6 +28,7 @@ builder.Services.AddSingleton(new TaskCompletionSource<WriteVehicleRealtimeReque
 builder.Services.AddScoped<IVehicleSubscriberService, VehicleSubscriber>();
 
 await using WebApplication app = builder.Build();
+// CAP is started before the host, so that it is ready for the first message published.
 await app.Services.GetRequiredService<IBootstrapper>().BootstrapAsync(default);
 await app.StartAsync();
 

@@ -69,6 +69,7 @@ public sealed class CapApp : IAsyncLifetime
         builder.Services.AddScoped<Platform>().AddSubscribers();
         App = builder.Build();
         App.MapGet("/image.png", () => Interlocked.Increment(ref imageCalls) % 2 == 1 ? Results.StatusCode(503) : Results.Bytes(Png, "image/png"));
+        // CAP is started before the host, so that it is ready for the first message published.
         await App.Services.GetRequiredService<IBootstrapper>().BootstrapAsync(default);
         await App.StartAsync();
         ImageUrl = App.Urls.First() + "/image.png";
