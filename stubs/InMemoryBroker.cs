@@ -21,9 +21,10 @@ public class InMemoryBroker
 
     public void Send(TransportMessage message)
     {
+        string topic = message.GetName();
         foreach (GroupQueue group in groups.Values)
         {
-            if (group.Topics.ContainsKey(message.GetName()))
+            if (group.Topics.ContainsKey(topic))
             {
                 // Each group gets its own headers, marked with its name as CAP expects of a transport.
                 var headers = new Dictionary<string, string>(message.Headers) { [Headers.Group] = group.Name };
