@@ -43,6 +43,8 @@ public class PictureTests
 
         using Image saved = Saved("/pictures/b.jpg");
         Assert.Equal(ImageFormat.Jpeg, saved.RawFormat);
+        // A path without an extension takes the address's, without its query.
+        Assert.Equal("/pictures/i.png", await services.DownloadImageAsync(app.ImageUrl + "?v=1", "/pictures/i"));
     }
 
     [Fact]
@@ -75,6 +77,7 @@ public class PictureTests
     {
         Assert.Equal("/pictures/f.png", await services.SaveBase64Async(DataUri(app.Png), "/pictures/f.png"));
         Assert.True(File.Exists(app.WebRoot + "/pictures/f.png"));
+        Assert.Equal("/pictures/j.png", await services.SaveBase64Async(DataUri(app.Png), "/pictures/j"));
         Assert.Equal("http://127.0.0.1/g.png", await services.SaveBase64Async("http://127.0.0.1/g.png", "/pictures/g.png"));
     }
 

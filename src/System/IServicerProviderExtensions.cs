@@ -1,7 +1,9 @@
 using Microsoft.AspNetCore.Hosting;
+using Microsoft.AspNetCore.StaticFiles;
 using Microsoft.Extensions.DependencyInjection;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Net.Http;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
@@ -23,6 +25,20 @@ namespace System
             if (!fullName.StartsWith(rootPrefix, StringComparison.Ordinal))
                 throw new UnauthorizedAccessException("路径超出站点根目录：" + relativeUri);
             return new FileInfo(fullName);
+        }
+
+        private static readonly FileExtensionContentTypeProvider contentTypeProvider = new FileExtensionContentTypeProvider();
+
+        /// <summary>
+        /// 文件扩展名：Base64 数据取其内容类型对应的扩展名，远程路径取去掉查询串后的扩展名
+        /// </summary>
+        private static string GetExtension(string absoluteUri, string contentType)
+        {
+            if (string.IsNullOrWhiteSpace(contentType)) return Path.GetExtension(absoluteUri.Split('?', '#')[0]);
+
+            string extension = "." + contentType.Substring(contentType.IndexOf('/') + 1);
+            if (extension.ContentType().Equals(contentType, StringComparison.OrdinalIgnoreCase)) return extension;
+            return contentTypeProvider.Mappings.FirstOrDefault(_ => _.Value.Equals(contentType, StringComparison.OrdinalIgnoreCase)).Key ?? string.Empty;
         }
 
         /// <summary>
@@ -68,7 +84,7 @@ namespace System
             {
                 IHostingEnvironment env = provider.GetRequiredService<IHostingEnvironment>();
                 if (relativeUri.LastIndexOf('.') == -1)
-                    relativeUri = Path.Combine(Path.GetDirectoryName(relativeUri), Path.GetFileNameWithoutExtension(relativeUri) + Path.GetExtension(absoluteUri));
+                    relativeUri = Path.Combine(Path.GetDirectoryName(relativeUri), Path.GetFileNameWithoutExtension(relativeUri) + GetExtension(absoluteUri, contentType));
 
                 FileInfo file = GetWebRootFile(env.WebRootPath, relativeUri);
                 if (!file.Directory.Exists) file.Directory.Create();
@@ -76,7 +92,7 @@ namespace System
                 {
                     if (string.IsNullOrWhiteSpace(contentType))
                     {
-                        contentType = Path.GetExtension(absoluteUri).ContentType();
+                        contentType = GetExtension(absoluteUri, contentType).ContentType();
                     }
 
                     if (contentType.HasVal() && contentType.StartsWith("image/", StringComparison.OrdinalIgnoreCase))
@@ -147,7 +163,7 @@ namespace System
                     bool isImage = false;
                     IHostingEnvironment env = provider.GetRequiredService<IHostingEnvironment>();
                     if (relativeUri.LastIndexOf('.') == -1)
-                        relativeUri = Path.Combine(Path.GetDirectoryName(relativeUri), Path.GetFileNameWithoutExtension(relativeUri) + Path.GetExtension(absoluteUri));
+                        relativeUri = Path.Combine(Path.GetDirectoryName(relativeUri), Path.GetFileNameWithoutExtension(relativeUri) + GetExtension(absoluteUri, contentType));
 
                     FileInfo file = GetWebRootFile(env.WebRootPath, relativeUri);
                     if (!file.Directory.Exists) file.Directory.Create();
@@ -156,7 +172,7 @@ namespace System
                     {
                         if (string.IsNullOrWhiteSpace(contentType))
                         {
-                            contentType = Path.GetExtension(absoluteUri).ContentType();
+                            contentType = GetExtension(absoluteUri, contentType).ContentType();
                         }
 
                         if (contentType.HasVal() && contentType.StartsWith("image/", StringComparison.OrdinalIgnoreCase))
