@@ -47,10 +47,9 @@ namespace System.Drawing
         public static Image Zoom(byte[] bytes, Size size, bool isOnlyZoomOut = false)
         {
             Image img = null;
-            using (MemoryStream buff = new MemoryStream(bytes))
-            {
-                img = Zoom(buff, size, isOnlyZoomOut);
-            }
+            //原图可能原样返回，而图片在其生命周期内须保持其流打开，故不释放流
+            MemoryStream buff = new MemoryStream(bytes);
+            img = Zoom(buff, size, isOnlyZoomOut);
             return img;
         }
 
@@ -77,9 +76,9 @@ namespace System.Drawing
         {
             try
             {
-                if (image.Width <= size.Width && image.Height <= size.Height)
+                if (isOnlyZoomOut && image.Width <= size.Width && image.Height <= size.Height)
                 {
-                    //无须计算直接返回原图
+                    //只缩小且原图不大于目标，无须计算直接返回原图
                     return image;
                 }
 
@@ -185,10 +184,9 @@ namespace System.Drawing
         public static Image Crop(byte[] bytes, Size size)
         {
             Image img = null;
-            using (MemoryStream buff = new MemoryStream(bytes))
-            {
-                img = Crop(buff, size);
-            }
+            //原图可能原样返回，而图片在其生命周期内须保持其流打开，故不释放流
+            MemoryStream buff = new MemoryStream(bytes);
+            img = Crop(buff, size);
             return img;
         }
 
