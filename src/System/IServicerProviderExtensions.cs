@@ -1,9 +1,7 @@
 using Microsoft.AspNetCore.Hosting;
-using Microsoft.AspNetCore.StaticFiles;
 using Microsoft.Extensions.DependencyInjection;
 using System.Drawing;
 using System.IO;
-using System.Linq;
 using System.Net.Http;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
@@ -27,18 +25,12 @@ namespace System
             return new FileInfo(fullName);
         }
 
-        private static readonly FileExtensionContentTypeProvider contentTypeProvider = new FileExtensionContentTypeProvider();
-
         /// <summary>
         /// 文件扩展名：Base64 数据取其内容类型对应的扩展名，远程路径取去掉查询串后的扩展名
         /// </summary>
         private static string GetExtension(string absoluteUri, string contentType)
         {
-            if (string.IsNullOrWhiteSpace(contentType)) return Path.GetExtension(absoluteUri.Split('?', '#')[0]);
-
-            string extension = "." + contentType.Substring(contentType.IndexOf('/') + 1);
-            if (extension.ContentType().Equals(contentType, StringComparison.OrdinalIgnoreCase)) return extension;
-            return contentTypeProvider.Mappings.FirstOrDefault(_ => _.Value.Equals(contentType, StringComparison.OrdinalIgnoreCase)).Key ?? string.Empty;
+            return string.IsNullOrWhiteSpace(contentType) ? Path.GetExtension(absoluteUri.Split('?', '#')[0]) : contentType.Extension();
         }
 
         /// <summary>
