@@ -9,7 +9,7 @@ using Xunit;
 namespace VelraTro.IoT.Client.Tests;
 
 /// <summary>
-/// Pictures stored under the web root, and the picture helpers (jobs 9 to 11).
+/// Pictures stored under the web root, and the picture helpers.
 /// </summary>
 [Collection("cap")]
 public class PictureTests

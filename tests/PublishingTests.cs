@@ -8,7 +8,7 @@ using Xunit;
 namespace VelraTro.IoT.Client.Tests;
 
 /// <summary>
-/// IoTClient's messages as CAP delivers them on their topics (jobs 1 to 6).
+/// IoTClient's messages as CAP delivers them on their topics.
 /// </summary>
 [Collection("cap")]
 public class PublishingTests

@@ -11,7 +11,7 @@ namespace VelraTro.IoT.Client.Tests;
 
 /// <summary>
 /// Device data published on the plain topics, as the IoT platform does, reaches the app's
-/// subclasses through CAP (jobs 7 and 8).
+/// subclasses through CAP.
 /// </summary>
 [Collection("cap")]
 public class SubscriberTests
