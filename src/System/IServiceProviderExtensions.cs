@@ -9,9 +9,9 @@ using System.Threading.Tasks;
 namespace System
 {
     /// <summary>
-    /// IServicerProvider 扩展
+    /// IServiceProvider 扩展
     /// </summary>
-    public static class IServicerProviderExtensions
+    public static class IServiceProviderExtensions
     {
         private const string Base64UriPattern = @"^data:(?<contentType>[a-z]+\/[a-z0-9-+.]+);base64,(?<base64>([A-Za-z0-9+/]{4})*([A-Za-z0-9+/]{4}|[A-Za-z0-9+/]{3}=|[A-Za-z0-9+/]{2}==))$";
 
