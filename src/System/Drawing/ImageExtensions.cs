@@ -46,11 +46,9 @@ namespace System.Drawing
         /// <returns></returns>
         public static Image Zoom(byte[] bytes, Size size, bool isOnlyZoomOut = false)
         {
-            Image img = null;
             //原图可能原样返回，而图片在其生命周期内须保持其流打开，故不释放流
             MemoryStream buff = new MemoryStream(bytes);
-            img = Zoom(buff, size, isOnlyZoomOut);
-            return img;
+            return Zoom(buff, size, isOnlyZoomOut);
         }
 
         /// <summary>
@@ -101,7 +99,7 @@ namespace System.Drawing
                         if (!isOnlyZoomOut || originalHeight > maxHeight)
                         {
                             originalHeight = maxHeight;
-                            originalWidth = maxHeight * ((double)image.Width / (double)image.Height);
+                            originalWidth = maxHeight * ((double)image.Width / image.Height);
                             maxWidth = originalWidth;
                             result = true;
                         }
@@ -112,7 +110,7 @@ namespace System.Drawing
                         if (!isOnlyZoomOut || originalWidth > maxWidth)
                         {
                             originalWidth = maxWidth;
-                            originalHeight = maxWidth * ((double)image.Height / (double)image.Width);
+                            originalHeight = maxWidth * ((double)image.Height / image.Width);
                             maxHeight = originalHeight;
                             result = true;
                         }
@@ -183,11 +181,9 @@ namespace System.Drawing
         /// <returns></returns>
         public static Image Crop(byte[] bytes, Size size)
         {
-            Image img = null;
             //原图可能原样返回，而图片在其生命周期内须保持其流打开，故不释放流
             MemoryStream buff = new MemoryStream(bytes);
-            img = Crop(buff, size);
-            return img;
+            return Crop(buff, size);
         }
 
         /// <summary>
@@ -228,7 +224,7 @@ namespace System.Drawing
                     if (maxWidth <= 0d && maxHeight > 0d)
                     {
                         originalHeight = maxHeight;
-                        originalWidth = maxHeight * ((double)image.Width / (double)image.Height);
+                        originalWidth = maxHeight * ((double)image.Width / image.Height);
                         maxWidth = originalWidth;
                         result = true;
                     }
@@ -236,7 +232,7 @@ namespace System.Drawing
                     else if (maxWidth > 0d && maxHeight <= 0d)
                     {
                         originalWidth = maxWidth;
-                        originalHeight = maxWidth * ((double)image.Height / (double)image.Width);
+                        originalHeight = maxWidth * ((double)image.Height / image.Width);
                         maxHeight = originalHeight;
                         result = true;
                     }
@@ -350,7 +346,7 @@ namespace System.Drawing
                 string extensionFormatDescription = extension.FormatDescription();
 
                 using EncoderParameters ep = new EncoderParameters();
-                using EncoderParameter qp = new EncoderParameter(Encoder.Quality, (long)quality);
+                using EncoderParameter qp = new EncoderParameter(Encoder.Quality, quality);
                 ep.Param[0] = qp;
                 ImageCodecInfo ici = ImageCodecInfo.GetImageEncoders().FirstOrDefault(_ => _ != null && _.FormatDescription != null &&
                         _.FormatDescription.Equals(extensionFormatDescription, StringComparison.OrdinalIgnoreCase));
@@ -394,7 +390,7 @@ namespace System.Drawing
         public static void SaveToStream(this Image img, Stream stream, ImageFormat format, int quality)
         {
             using EncoderParameters ep = new EncoderParameters();
-            using EncoderParameter qp = new EncoderParameter(Encoder.Quality, (long)quality);
+            using EncoderParameter qp = new EncoderParameter(Encoder.Quality, quality);
             ep.Param[0] = qp;
             ImageCodecInfo ici = ImageCodecInfo.GetImageEncoders().FirstOrDefault(_ => _ != null && _.FormatDescription.Equals(format.ToString(), StringComparison.OrdinalIgnoreCase));
             img.Save(stream, ici, ep);
