@@ -14,7 +14,7 @@ namespace VelraTro.IoT.Client
     public class IoTClient : IIoTClient, IDependency
     {
 
-        #region MyRegion
+        #region 构造函数
 
         private readonly ICapPublisher _capPublisher;
         /// <summary>
