@@ -73,7 +73,7 @@ namespace VelraTro.IoT.Client
 
         #endregion WorkRecord Health Project
 
-        #region ScrewNut Screw Nut
+        #region ScrewNut
 
         Task SetScrewNutAsync(SetScrewNutRequest item);
 
@@ -85,9 +85,9 @@ namespace VelraTro.IoT.Client
 
         Task DisabledScrewNutAsync(SetDisableRequest request);
 
-        #endregion ScrewNut Screw Nut
+        #endregion ScrewNut
 
-        #region AI AI
+        #region AI
 
         Task SetAIAsync(SetAIRequest item);
 
@@ -95,9 +95,9 @@ namespace VelraTro.IoT.Client
 
         Task DisabledAIAsync(SetDisableRequest request);
 
-        #endregion AI AI
+        #endregion AI
 
-        #region HardHat Hard Hat
+        #region HardHat
 
         Task SetHardHatAsync(SetHardHatRequest request);
 
@@ -112,7 +112,7 @@ namespace VelraTro.IoT.Client
 
         Task SendHardHatVoiceAsync(SendHardHatVoiceRequest request);
 
-        #endregion HardHat Hard Hat
+        #endregion HardHat
 
         #region Weight
 
@@ -139,7 +139,7 @@ namespace VelraTro.IoT.Client
 
         #endregion Weight
 
-        #region FuelCnsm Fuel Cnsm
+        #region FuelCnsm
 
         Task SetFuelCnsmAsync(SetFuelCnsmRequest item);
 
@@ -147,7 +147,7 @@ namespace VelraTro.IoT.Client
 
         Task DisabledFuelCnsmAsync(string channel);
 
-        #endregion FuelCnsm Fuel Cnsm
+        #endregion FuelCnsm
 
         #region Unload  诱导提升机进出车监控系统
 
